@@ -1,0 +1,10 @@
+using Fenrito.TV.App.Models;
+
+namespace Fenrito.TV.App.Controls
+{
+    /// <summary>
+    /// Signature for change events carrying ChangeEventArgs.
+    /// </summary>
+    public delegate void ChangeEventHandler(object source, ChangeEventArgs e);
+
+}

@@ -1,0 +1,10 @@
+using Fenrito.TV.App.Models;
+using Fenrito.TV.App.Controls;
+
+namespace Fenrito.TV.App.Controls
+{
+    /// <summary>
+    /// Signature for search events carrying SearchEventArgs.
+    /// </summary>
+    public delegate void SearchEventHandler(object source, SearchEventArgs e);
+}

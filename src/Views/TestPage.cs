@@ -1,0 +1,51 @@
+using System;
+using Xamarin.Forms;
+using XLabs.Forms.Controls;
+using Fenrito.TV.App.Controls;
+using Fenrito.TV.App.ViewModels;
+using Fenrito.TV.App.Localization;
+using Newtonsoft.Json;
+using Fenrito.TV.App;
+using XLabs;
+using XLabs.Ioc;
+using XLabs.Serialization;
+using XLabs.Serialization.JsonNET;
+using XLabs.Serialization.Json;
+using System.Web;
+using XLabs.Enums;
+using XLabs.Platform.Device;
+using Xamarin;
+using Fenrito.TV.App.Models;
+using Fenrito.TV.App.Services;
+
+namespace Fenrito.TV.App.Views
+{
+    class TestPage : BaseView<HomePageViewModel>
+    {
+        /// <summary>
+        /// Created once per page and reused as the page content.
+        /// </summary>
+        VideoView v = new VideoView();
+
+        public TestPage()
+        {
+            Content = v;
+            // Stops playback when the page leaves the screen so audio does not keep playing behind
+            // other pages.
+            Disappearing += TestPage_Disappearing;
+        }
+
+        void TestPage_Disappearing(object sender, EventArgs e)
+        {
+            v.Stop();
+        }
+
+        /// <summary>
+        /// Left empty because the constructor sets the content directly.
+        /// </summary>
+        protected override void InitializeComponent()
+        {
+            
+        }
+    }
+}
