@@ -7,4 +7,13 @@ namespace Fenrito.TV.App.Controls
     /// </summary>
     public delegate void ChangeEventHandler(object source, ChangeEventArgs e);
 
+    public class ChangeEventArgs : System.EventArgs
+    {
+        public ChangeEventArgs(string p_Text)
+        {
+            Text = p_Text;
+        }
+
+        public string Text { get; private set; }
+    }
 }

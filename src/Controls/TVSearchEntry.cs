@@ -1,14 +1,10 @@
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
-using Android.Views;
-using Android.Widget;
 using Fenrito.TV.App.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using XLabs.Forms.Controls;
 using XLabs.Ioc;
-using XLabs.Platform.Services;
 
 namespace Fenrito.TV.App.Controls
 {

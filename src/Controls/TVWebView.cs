@@ -1,9 +1,6 @@
 using Android.Content;
-using Android.Content.PM;
 using Android.Graphics;
 using Android.OS;
-using Android.Views;
-using Android.Webkit;
 using Fenrito.TV.App.Controls;
 using XLabs.Platform.Device;
 using XF = Xamarin.Forms;

@@ -3,16 +3,10 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
-using Android.Views;
-using Android.Widget;
-using Java.IO;
-using Java.Lang;
 using Fenrito.TV.App.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using Uri = Android.Net.Uri;
 using Fenrito.TV.App.Controls;
-using Environment = Android.OS.Environment;
 using Android.Preferences;
 
 namespace Fenrito.TV.App.Controls

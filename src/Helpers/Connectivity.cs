@@ -1,7 +1,6 @@
 using System;
 using Android.Content;
 using Android.Net;
-using XLabs.Platform.Services.IO;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 

@@ -1,4 +1,3 @@
-using Java.Util;
 using System;
 using Fenrito.TV.App.Models;
 using Xamarin.Forms;

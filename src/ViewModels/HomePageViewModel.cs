@@ -110,7 +110,7 @@ namespace Fenrito.TV.App.ViewModels
         {
             try
             {
-                var request = (HttpWebRequest)HttpWebRequest.Create(new Uri($"https://api.brightcove.com/services/library?command=find_playlist_by_id&playlist_id={App.FeaturePlaylistID}&playlist_fields=videos&video_fields=id%2Cname%2CthumbnailURL%2CvideoStillURL%2CpublishedDate%2CcreationDate&media_delivery=http&token={ App.BrightCoveServiceToken }"));
+                var request = (HttpWebRequest)HttpWebRequest.Create(new Uri($"{App.BrightCoveApiUrl}?command=find_playlist_by_id&playlist_id={App.FeaturePlaylistID}&playlist_fields=videos&video_fields=id%2Cname%2CthumbnailURL%2CvideoStillURL%2CpublishedDate%2CcreationDate&media_delivery=http&token={ App.BrightCoveServiceToken }"));
 
                 request.ContentType = "application/json";
                 request.Method = "GET";

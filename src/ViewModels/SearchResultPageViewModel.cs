@@ -25,7 +25,7 @@ namespace Fenrito.TV.App.ViewModels
                 {
                     Videos.Clear();
 
-                    var request = (HttpWebRequest)HttpWebRequest.Create(new Uri($"https://api.brightcove.com/services/library?command=find_playlist_by_id&playlist_id={p_Kanaal.ID}&playlist_fields=videos&page_size=9&page_number=0&video_fields=id%2Cname%2CthumbnailURL%2CvideoStillURL%2CshortDescription%2Crenditions&media_delivery=http&token={ App.BrightCoveServiceToken }"));
+                    var request = (HttpWebRequest)HttpWebRequest.Create(new Uri($"{App.BrightCoveApiUrl}?command=find_playlist_by_id&playlist_id={p_Kanaal.ID}&playlist_fields=videos&page_size=9&page_number=0&video_fields=id%2Cname%2CthumbnailURL%2CvideoStillURL%2CshortDescription%2Crenditions&media_delivery=http&token={ App.BrightCoveServiceToken }"));
 
                     request.ContentType = "application/json";
                     request.Method = "GET";
@@ -62,7 +62,7 @@ namespace Fenrito.TV.App.ViewModels
                 {
                     Videos.Clear();
 
-                    var request = (HttpWebRequest)HttpWebRequest.Create(new Uri($"https://api.brightcove.com/services/library?command=search_videos&all=search_text%3A{p_SearchPhrase}&&video_fields=id%2Cname%2CthumbnailURL%2CvideoStillURL%2CshortDescription%2ClinkURL&media_delivery=http&token={ App.BrightCoveServiceToken }"));
+                    var request = (HttpWebRequest)HttpWebRequest.Create(new Uri($"{App.BrightCoveApiUrl}?command=search_videos&all=search_text%3A{p_SearchPhrase}&&video_fields=id%2Cname%2CthumbnailURL%2CvideoStillURL%2CshortDescription%2ClinkURL&media_delivery=http&token={ App.BrightCoveServiceToken }"));
 
                     request.ContentType = "application/json";
                     request.Method = "GET";

@@ -7,10 +7,8 @@ using System.Threading.Tasks;
 using Fenrito.TV.App.Controls;
 using Fenrito.TV.App.Helpers;
 using Fenrito.TV.App.Models;
-using Fenrito.TV.App.Resources;
 using Fenrito.TV.App.Services.Implementation;
 using Xamarin.Forms;
-using XLabs.Forms.Controls;
 using XLabs.Platform.Device;
 using XLabs.Ioc;
 

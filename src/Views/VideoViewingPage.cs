@@ -1,19 +1,13 @@
 using System;
 using Xamarin.Forms;
-using XLabs.Forms.Controls;
 using Fenrito.TV.App.Controls;
 using Fenrito.TV.App.ViewModels;
-using Fenrito.TV.App.Localization;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Fenrito.TV.App;
 using XLabs;
 using XLabs.Ioc;
-using XLabs.Serialization;
-using XLabs.Serialization.JsonNET;
-using XLabs.Serialization.Json;
 using System.Web;
-using XLabs.Enums;
 using XLabs.Platform.Device;
 using Xamarin;
 using Fenrito.TV.App.Models;
@@ -56,7 +50,7 @@ namespace Fenrito.TV.App.Views
 
             SetContent(_webView);
 
-            List<ContextMenuItem> x;
+            Grid x;
             SetContextMenu(x = GetBaseContextMenu(new List<ContextMenuItem>
             {
                 new ContextMenuItem

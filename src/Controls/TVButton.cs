@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace Fenrito.TV.App.Controls
+{
+    public class TVButton : Button
+    {
+    }
+}
