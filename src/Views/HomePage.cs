@@ -15,11 +15,11 @@ namespace Fenrito.TV.App.Views
 
         public HomePage() : base()
         {
-            // The login page is pushed on top without stopping construction, so this page still
-            // builds and subscribes underneath.
+            // The login page is pushed on top once this page stands in its NavigationPage, so this
+            // page still builds and subscribes underneath.
             if (string.IsNullOrEmpty(UserSettings.GetStringSetting("Credentials")))
             {
-                App.Navigation.PushAsync(new LoginPage());
+                Device.BeginInvokeOnMainThread(() => App.Navigation.PushAsync(new LoginPage()));
             }
 
             // Must be set before InitializeComponent, since CreatePagesCarousel reads it for each

@@ -1,0 +1,52 @@
+// Part of the device stand-in: the app's main thread, a queue of posted work that the device runs.
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+
+namespace Fenrito.TV.Host
+{
+    public class MainThread : SynchronizationContext
+    {
+        readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
+
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            _queue.Add(() => d(state));
+        }
+
+        public override void Send(SendOrPostCallback d, object state)
+        {
+            if (Current == this)
+            {
+                d(state);
+                return;
+            }
+            using (var done = new ManualResetEventSlim())
+            {
+                Post(s => { try { d(s); } finally { done.Set(); } }, state);
+                done.Wait();
+            }
+        }
+
+        public override SynchronizationContext CreateCopy()
+        {
+            return this;
+        }
+
+        /// <summary>Runs one piece of queued work, waiting for it at most the given time.</summary>
+        public bool RunOne(TimeSpan wait)
+        {
+            if (!_queue.TryTake(out var work, wait))
+                return false;
+            try
+            {
+                work();
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("UNHANDLED " + ex.GetType().Name + ": " + ex.Message);
+            }
+            return true;
+        }
+    }
+}
