@@ -25,6 +25,9 @@ namespace Fenrito.TV.App.ViewModels
 
                     HttpResponseMessage response = await client.PostAsync(Helpers.Utilities.UrlFormatter("/account/login"), new StringContent(json));
 
+                    if (response.StatusCode == HttpStatusCode.NotFound)
+                        return false;
+
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var result = JsonConvert.DeserializeObject<LoginRootNode>(responseString);
