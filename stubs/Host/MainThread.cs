@@ -14,20 +14,6 @@ namespace Fenrito.TV.Host
             _queue.Add(() => d(state));
         }
 
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            if (Current == this)
-            {
-                d(state);
-                return;
-            }
-            using (var done = new ManualResetEventSlim())
-            {
-                Post(s => { try { d(s); } finally { done.Set(); } }, state);
-                done.Wait();
-            }
-        }
-
         public override SynchronizationContext CreateCopy()
         {
             return this;
