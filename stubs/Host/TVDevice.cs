@@ -259,7 +259,7 @@ namespace Fenrito.TV.Host
         }
 
         /// <summary>The element and its descendants in drawing order: each child above its parent and earlier siblings.</summary>
-        static IEnumerable<Element> Tree(Element p_Root)
+        public static IEnumerable<Element> Tree(Element p_Root)
         {
             yield return p_Root;
             foreach (var child in ((IElementController)p_Root).LogicalChildren.ToList())

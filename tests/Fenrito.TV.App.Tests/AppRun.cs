@@ -7,7 +7,6 @@ using System.Net.Sockets;
 using Android.Preferences;
 using Fenrito.TV.Host;
 using Fenrito.TV.Server;
-using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -92,11 +91,6 @@ namespace Fenrito.TV.App.Tests
         public int CountOf(string p_Text)
         {
             return Screen.Split('\n').Count(line => line.Contains(p_Text));
-        }
-
-        public static IEnumerable<Element> Tree(Element p_Root)
-        {
-            return new[] { p_Root }.Concat(((IElementController)p_Root).LogicalChildren.SelectMany(Tree));
         }
 
         public void Dispose()

@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Threading;
 using Fenrito.TV.App.Models;
+using Fenrito.TV.Host;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 using Xunit;
@@ -185,7 +186,7 @@ namespace Fenrito.TV.App.Tests
                 Assert.Contains("<param name=\"videoID\" value=\"4500000000250\" />", run.Screen);
                 Assert.Contains("Entry \"Snuffel ...\" = \"\"", run.Screen);
 
-                var webView = AppRun.Tree(run.Device.CurrentPage).OfType<WebView>().Single();
+                var webView = TVDevice.Tree(run.Device.CurrentPage).OfType<WebView>().Single();
                 var source = webView.Source;
                 run.Do("pause", "resume");
                 Assert.NotSame(source, webView.Source);
