@@ -45,6 +45,7 @@ namespace Fenrito.TV.App
             Instance = this;
             AppLinkNavigation = p_AppLinkNavigation;
             Navigation = null;
+            SearchPhrase = string.Empty;
 
             MessagingCenter.Subscribe<string>(this, "SearchTextChanged", (str) => { SearchPhrase = str; });
 

@@ -372,7 +372,7 @@ namespace Fenrito.TV.App.Views
 		/// Row of an icon and a label for the context menu; the label is vertically centred beside
 		/// the image.
 		/// </summary>
-		public Grid GetContextMenuItem(TVImage p_Image, TVLabel p_Label)
+		public Grid GetContextMenuItem(Image p_Image, TVLabel p_Label)
 		{
 			Grid itemMenu;
 			Grid item = new Grid
@@ -467,7 +467,7 @@ namespace Fenrito.TV.App.Views
 				}
 			};
 
-			buttons.Children.Add(new TVImage(this)
+			buttons.Children.Add(new Image()
 			{
 				Source = "closebtn",
 				HorizontalOptions = LayoutOptions.End
@@ -485,7 +485,7 @@ namespace Fenrito.TV.App.Views
 					}
 			}, 0, 1, 0, 1);
 
-			buttons.Children.Add(new TVImage(this)
+			buttons.Children.Add(new Image()
 			{
 				Source = "fenrito_med",
 				HorizontalOptions = LayoutOptions.End,
@@ -501,13 +501,13 @@ namespace Fenrito.TV.App.Views
 				}
 			}, 0, 1, 1, 2);
 
-			buttons.Children.Add(new TVImage(this)
+			buttons.Children.Add(new Image()
 			{
 				Source = "tvIcon",
 				HorizontalOptions = LayoutOptions.End,
 			}, 0, 1, 2, 3);
 
-			buttons.Children.Add(new TVImage(this)
+			buttons.Children.Add(new Image()
 			{
 				Source = "klets_med",
 				HorizontalOptions = LayoutOptions.End,
@@ -527,7 +527,7 @@ namespace Fenrito.TV.App.Views
 
 			var menuItems = new Grid { VerticalOptions = LayoutOptions.Start };
 
-			var sl = new TVImage(this) { Source = "toetertv_med" };
+			var sl = new Image() { Source = "toetertv_med" };
 
 			var btn = new TVLabel { Text = "Totsiens" };
 

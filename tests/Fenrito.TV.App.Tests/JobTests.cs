@@ -163,7 +163,10 @@ namespace Fenrito.TV.App.Tests
                 Assert.Contains("<< Vorige", run.Screen);
                 Assert.DoesNotContain("Volgende >>", run.Screen);
 
-                run.Do("tap \"<< Vorige\"");
+                run.Do("tap \"hamburger\"");
+                Assert.Contains("Image closebtn", run.Screen);
+
+                run.Do("tap \"closebtn\"", "tap \"<< Vorige\"");
                 Assert.Equal(12, run.CountOf(Still));
 
                 run.Do("type \"Snuffel ...\" rugby", "tap \"magnify\"", "wait \"Rugby hoogtepunte\"");
