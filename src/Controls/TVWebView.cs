@@ -18,12 +18,11 @@ namespace Fenrito.TV.App.Controls
         public string VideoID { get; set; }
 
         /// <summary>
-        /// Returns the same fixed markup for every instance; no property of this view is inserted
-        /// into it.
+        /// Returns the player markup with this view's VideoID as the player's videoID param.
         /// </summary>
         public string GetVideoHtml()
         {
-            return _html;
+            return _html.Replace("YOUR_VIDEO_ID", VideoID);
         }
 
         /// <summary>
@@ -39,6 +38,6 @@ namespace Fenrito.TV.App.Controls
             @"@media all and (orientation:portrait)  { .BrightcoveExperience { height: 100%; height: 100vh; } }" +
             @"</style></head>" +
             @"<body><div style=""display:none""></div><script language=""JavaScript"" type=""text/javascript"" src=""http://admin.brightcove.com/js/BrightcoveExperiences.js""></script>" +
-            @"<object id=""fenritoTV"" class=""BrightcoveExperience""><param name=""bgcolor"" value=""#000000"" /><param name=""playerID"" value=""YOUR_PLAYER_ID"" /><param name=""playerKey"" value=""YOUR_PLAYER_KEY"" /><param name=""isVid"" value=""true"" /><param name=""isUI"" value=""true"" /><param name=""dynamicStreaming"" value=""true"" /></object></body></html>";
+            @"<object id=""fenritoTV"" class=""BrightcoveExperience""><param name=""bgcolor"" value=""#000000"" /><param name=""playerID"" value=""YOUR_PLAYER_ID"" /><param name=""playerKey"" value=""YOUR_PLAYER_KEY"" /><param name=""isVid"" value=""true"" /><param name=""isUI"" value=""true"" /><param name=""videoID"" value=""YOUR_VIDEO_ID"" /><param name=""dynamicStreaming"" value=""true"" /></object></body></html>";
     }
 }

@@ -64,13 +64,15 @@ namespace Fenrito.TV.App.Helpers
         {
             // The password is the HMAC key and the date string is the message, giving a header of
             // the form "Fenrito username:base64signature".
-            var sha256 = new HMACSHA256(Encoding.UTF8.GetBytes(password));
-            sha256.Initialize();
+            using (var sha256 = new HMACSHA256(Encoding.UTF8.GetBytes(password)))
+            {
+                sha256.Initialize();
 
-            var signature = Convert.ToBase64String(
-                sha256.ComputeHash(Encoding.UTF8.GetBytes(dateHeaderValue)));
+                var signature = Convert.ToBase64String(
+                    sha256.ComputeHash(Encoding.UTF8.GetBytes(dateHeaderValue)));
 
-            return new AuthenticationHeaderValue(AuthType, string.Format("{0}:{1}", userName, signature));
+                return new AuthenticationHeaderValue(AuthType, string.Format("{0}:{1}", userName, signature));
+            }
         }
     }
 }

@@ -87,7 +87,7 @@ namespace Fenrito.TV.App.ViewModels
 
         private void LoadGewildeVideosPages()
         {
-            GewildeVideosPages = new List<GewildeVideosViewModel>();
+            var pages = new List<GewildeVideosViewModel>();
 
             for (var i = 0.0; i < Math.Ceiling(GewildeVideos.Count / (double)_gewildeVideosPerPage); i++)
             {
@@ -98,12 +98,13 @@ namespace Fenrito.TV.App.ViewModels
                     currentLaufband = GewildeVideos.Count - (Convert.ToInt32(i) * _gewildeVideosPerPage);
                 }
 
-                ((List<GewildeVideosViewModel>)GewildeVideosPages).Add(new GewildeVideosViewModel()
+                pages.Add(new GewildeVideosViewModel()
                 {
                     Videos = GewildeVideos.ToList().GetRange(Convert.ToInt32(i) * _gewildeVideosPerPage, currentLaufband)
                 });
             }
-            GewildeVideosCurrentPage = GewildeVideosPages.First();
+            GewildeVideosPages = pages;
+            GewildeVideosCurrentPage = GewildeVideosPages.FirstOrDefault();
         }
 
         public async Task FetchGewildeVideos()
@@ -152,7 +153,7 @@ namespace Fenrito.TV.App.ViewModels
                 new Kanaal(){ID = "4268395648001", Name = "Wild", Image = new Image(){ Source = "wild" }}
             };
 
-            KanalePages = new List<KanaleViewModel>();
+            var pages = new List<KanaleViewModel>();
 
             for (var i = 0.0; i < Math.Ceiling(Kanale.Count / (double)_kanalePerPage); i++)
             {
@@ -163,11 +164,12 @@ namespace Fenrito.TV.App.ViewModels
                     currentLaufband = Kanale.Count - (Convert.ToInt32(i) * _kanalePerPage);
                 }
 
-                ((List<KanaleViewModel>)KanalePages).Add(new KanaleViewModel()
+                pages.Add(new KanaleViewModel()
                 {
                     Items = Kanale.ToList().GetRange(Convert.ToInt32(i) * _kanalePerPage, currentLaufband)
                 });
             }
+            KanalePages = pages;
             KanaleCurrentPage = KanalePages.First();
         }
     }

@@ -28,11 +28,13 @@ namespace Fenrito.TV.App.ViewModels
                     if (response.StatusCode == HttpStatusCode.NotFound)
                         return false;
 
+                    response.EnsureSuccessStatusCode();
+
                     var responseString = await response.Content.ReadAsStringAsync();
 
                     var result = JsonConvert.DeserializeObject<LoginRootNode>(responseString);
 
-                    Helpers.UserSettings.SetStringSetting("Credentials", JsonConvert.SerializeObject(new Credentials() { ID = result.Entity.User.ID, Username = p_Username, Password = p_Password }));
+                    Helpers.UserSettings.SetStringSetting("Credentials", JsonConvert.SerializeObject(new Credentials() { ID = result.Entity.User.ID, Username = p_Username }));
                     return true;
                 }
             }

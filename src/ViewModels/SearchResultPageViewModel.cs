@@ -39,6 +39,8 @@ namespace Fenrito.TV.App.ViewModels
                             {
                                 var responseData = reader.ReadToEnd();
                                 var root = JsonConvert.DeserializeObject<VideoRootNode>(responseData);
+                                // Again on arrival, so an overlapping load's videos are dropped.
+                                Videos.Clear();
                                 foreach (var video in root.Videos)
                                 {
                                     Videos.Add(video);
@@ -62,7 +64,7 @@ namespace Fenrito.TV.App.ViewModels
                 {
                     Videos.Clear();
 
-                    var request = (HttpWebRequest)HttpWebRequest.Create(new Uri($"{App.BrightCoveApiUrl}?command=search_videos&all=search_text%3A{p_SearchPhrase}&&video_fields=id%2Cname%2CthumbnailURL%2CvideoStillURL%2CshortDescription%2ClinkURL&media_delivery=http&token={ App.BrightCoveServiceToken }"));
+                    var request = (HttpWebRequest)HttpWebRequest.Create(new Uri($"{App.BrightCoveApiUrl}?command=search_videos&all=search_text%3A{Uri.EscapeDataString(p_SearchPhrase)}&&video_fields=id%2Cname%2CthumbnailURL%2CvideoStillURL%2CshortDescription%2ClinkURL&media_delivery=http&token={ App.BrightCoveServiceToken }"));
 
                     request.ContentType = "application/json";
                     request.Method = "GET";
@@ -76,6 +78,8 @@ namespace Fenrito.TV.App.ViewModels
                             {
                                 var responseData = reader.ReadToEnd();
                                 var root = JsonConvert.DeserializeObject<SearchResults>(responseData);
+                                // Again on arrival, so an overlapping search's videos are dropped.
+                                Videos.Clear();
                                 foreach (var video in root.Items)
                                 {
                                     Videos.Add(video);

@@ -271,9 +271,10 @@ namespace Fenrito.TV.App.Views
 			sheet.Children.Add(tsb, 0, 3, 1, 2);
 
 			container.Children.Add(sheet, 1, 2, 1, 2);
+			mainContent.Children.Add(container);
 
 			_toetLayer.Children.Clear();
-			_toetLayer.Children.Add(container);
+			_toetLayer.Children.Add(mainContent);
 		}
 
 		public void SetContextMenu(View p_View)
@@ -594,9 +595,9 @@ namespace Fenrito.TV.App.Views
 		}
 
 		/// <summary>
-		/// Posts the message as the stored user. Returns true once a response is received, whatever
-		/// its status code. On failure it returns false; a 404 WebException is returned quietly,
-		/// every other exception is broadcast as "Exception" first.
+		/// Posts the message as the stored user. Returns true once the server has taken it. On failure
+		/// it returns false; a 404 answer is returned quietly, every other failure is broadcast as
+		/// "Exception" first.
 		/// </summary>
 		public async Task<bool> CreateToet(string p_Message)
 		{
@@ -625,6 +626,10 @@ namespace Fenrito.TV.App.Views
 					var httpResponse = await httpClient.PostAsync(Utilities.UrlFormatter("/status/create"), new StringContent(json));
 					await httpResponse.Content.ReadAsStringAsync();
 
+					if (httpResponse.StatusCode == HttpStatusCode.NotFound)
+						return false;
+
+					httpResponse.EnsureSuccessStatusCode();
 					return true;
 				}
 			}

@@ -19,7 +19,7 @@ namespace Fenrito.TV.App.Tests
     /// </summary>
     public sealed class AppRun : IDisposable
     {
-        public const string Anna = "{\"ID\":\"7001\",\"Username\":\"anna@example.com\",\"Password\":\"boerewors\"}";
+        public const string Anna = "{\"ID\":\"7001\",\"Username\":\"anna@example.com\"}";
 
         readonly TextWriter _console = Console.Out;
         readonly StringWriter _output = new StringWriter();

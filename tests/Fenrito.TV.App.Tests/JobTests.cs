@@ -49,7 +49,7 @@ namespace Fenrito.TV.App.Tests
                 var credentials = JsonConvert.DeserializeObject<Credentials>(run.StoredCredentials);
                 Assert.Equal("7001", credentials.ID);
                 Assert.Equal("anna@example.com", credentials.Username);
-                Assert.Equal("boerewors", credentials.Password);
+                Assert.Null(credentials.Password);
             }
         }
 
@@ -175,6 +175,10 @@ namespace Fenrito.TV.App.Tests
 
                 run.Do("back");
                 Assert.Contains("Entry \"Snuffel ...\" = \"rugby\"", run.Screen);
+
+                // The phrase reaches the library whole, & and all.
+                run.Do("type \"Snuffel ...\" braai & tjops", "tap \"magnify\"", "wait \"Die groot braai-kompetisie\"");
+                Assert.Equal(1, run.CountOf(Still));
             }
         }
 
@@ -203,12 +207,17 @@ namespace Fenrito.TV.App.Tests
         }
 
         [Fact]
-        public void Toet_PostsTheTypedTextAsTheSignedInUser_AndNeeWatPostsNothing()
+        public void Toet_PostsTheTypedTextAsTheSignedInUser_NeeWatPostsNothing_AndARefusedPostStaysInTheForm()
         {
             using (var run = new AppRun())
             {
                 run.Do("wait \"Kies\"", "tap \"https://example.com/stills/4500000000250.jpg\"", "tap \"hamburger\"", "tap \"Toet\"");
                 Assert.Contains("Editor \"Sê iets ...\" = \"http://kyk.example.com/video/4500000000250 \"", run.Screen);
+
+                // The open form keeps the menu underneath from taps.
+                run.Do("tap \"Totsiens\"");
+                Assert.StartsWith("== VideoViewingPage ==", run.Screen);
+                Assert.Equal(AppRun.Anna, run.StoredCredentials);
 
                 run.Do("type \"Sê iets ...\" Lekker video!", "tap \"DEEL\"");
                 Assert.True(SpinWait.SpinUntil(() => run.Server.Statuses.Count == 1, 15000));
@@ -221,6 +230,15 @@ namespace Fenrito.TV.App.Tests
                 run.Do("tap \"Toet\"", "tap \"NEE WAT\"");
                 Assert.DoesNotContain("DEEL", run.Screen);
                 Assert.Single(run.Server.Statuses);
+            }
+
+            // A user the server no longer knows: the post is refused, and the form stays open with it.
+            using (var run = new AppRun("{\"ID\":\"9999\",\"Username\":\"weg@example.com\"}"))
+            {
+                run.Do("wait \"Kies\"", "tap \"https://example.com/stills/4500000000250.jpg\"", "tap \"hamburger\"", "tap \"Toet\"", "tap \"DEEL\"", "wait \"Ai!\"");
+                Assert.Contains("ALERT Ai!", run.Screen);
+                Assert.Contains("Button \"DEEL\"", run.Screen);
+                Assert.Empty(run.Server.Statuses);
             }
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Security.Cryptography;
@@ -97,16 +98,36 @@ namespace Fenrito.TV.App.Tests
                 navigation.PushAsync<ReusablePage, Model>(second, false).Wait();
                 Assert.Same(page, run.Device.CurrentPage);
                 Assert.Same(second, page.ViewModel.Model);
+
+                // Still on the stack, on top or under another page: it comes to the top once.
+                navigation.PushAsync<ReusablePage, Model>(first, false).Wait();
+                navigation.PushAsync(new Xamarin.Forms.ContentPage(), false).Wait();
+                navigation.PushAsync<ReusablePage, Model>(second, false).Wait();
+                Assert.Same(page, run.Device.CurrentPage);
+                Assert.Same(second, page.ViewModel.Model);
+                Assert.Single(navigation.NavigationStack.OfType<ReusablePage>());
             }
         }
 
         [Fact]
-        public void HomePageViewModel_PagesSevenFeaturedVideosThreeThreeOne_NewestLast()
+        public void HomePageViewModel_PagesSevenFeaturedVideosThreeThreeOne_NewestLast_AndNotifiesFilledPages()
         {
             using (var run = new AppRun(p_Boot: false))
             {
                 var model = new HomePageViewModel();
+                var notifiedPages = new List<int>();
+                model.PropertyChanged += (sender, e) =>
+                {
+                    if (e.PropertyName == "GewildeVideosPages")
+                        notifiedPages.Add(model.GewildeVideosPages.Count());
+                    if (e.PropertyName == "KanalePages")
+                        notifiedPages.Add(model.KanalePages.Count());
+                };
                 Task.Run(() => model.FetchGewildeVideos()).Wait();
+                model.FetchKanale();
+
+                // Bound views hear of each page list once it holds its pages.
+                Assert.Equal(new[] { 3, 2 }, notifiedPages);
 
                 Assert.Equal(new[] { 3, 3, 1 }, model.GewildeVideosPages.Select(p => p.Videos.Count));
                 var dates = model.GewildeVideosPages.SelectMany(p => p.Videos).Select(v => v.PublishedDate).ToList();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 
 using Xamarin.Forms;
@@ -81,9 +82,15 @@ namespace Fenrito.TV.App.Services.Implementation
 				pageInstance.Rebind(model);
 			}
 
-			// A reused page may already be on the navigation stack; it is pushed again as the same
-			// instance.
-			return PushAsync((Page)pageInstance, animated);
+			// A reused page that is already on top stays there, rebound; one further down the
+			// navigation stack is taken out of it and pushed again on top.
+			var page = (Page)pageInstance;
+			if (page == NavigationStack.LastOrDefault())
+				return Task.FromResult(true);
+			if (NavigationStack.Contains(page))
+				RemovePage(page);
+
+			return PushAsync(page, animated);
 		}
 
 		public Task PushAsync(Page page, bool animated)
