@@ -343,6 +343,22 @@ namespace Fenrito.TV.App.Views
 			_content.Children.Add(p_Content, 0, 1, 1, 2);
 		}
 
+		/// <summary>
+		/// A page taken out of the navigation stack stops following the search text, so a closed page
+		/// is let go; a reused page pushed back takes up the current text and follows it again.
+		/// </summary>
+		protected override void OnParentSet()
+		{
+			base.OnParentSet();
+
+			MessagingCenter.Unsubscribe<string>(this, "SearchTextChanged");
+			if (Parent != null)
+			{
+				_searchEntry.Text = App.SearchPhrase;
+				MessagingCenter.Subscribe<string>(this, "SearchTextChanged", (str) => { _searchEntry.Text = str; });
+			}
+		}
+
 		protected override void OnAppearing()
 		{
 			base.OnAppearing();

@@ -36,6 +36,16 @@ namespace Fenrito.TV.App.Views
             MessagingCenter.Subscribe<string>(this, "ApplicationPaused", (s) => { LoadWebViewHtml(); });
         }
 
+        /// <summary>
+        /// A closed video page stops reloading its player on pause, and is let go.
+        /// </summary>
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+            if (Parent == null)
+                MessagingCenter.Unsubscribe<string>(this, "ApplicationPaused");
+        }
+
         TVWebView _webView;
 
         /// <summary>
