@@ -190,7 +190,7 @@ namespace Fenrito.TV.App.Views
 										}
 			};
 
-			var toetHolder = new TVButton()
+			var cancelToet = new TVButton()
 			{
 				Text = "NEE WAT",
 				BackgroundColor = TVColor.FenritoYellow.ToFormsColor(),
@@ -231,12 +231,12 @@ namespace Fenrito.TV.App.Views
 				})
 			};
 
-			var tsb = new Grid
+			var messageBox = new Grid
 			{
 				Padding = new Thickness(1, 2, 8, 2),
 			};
 
-			tsb.Children.Add(new RoundedBoxView
+			messageBox.Children.Add(new RoundedBoxView
 			{
 				HasBorder = true,
 				Color = Color.White,
@@ -248,7 +248,7 @@ namespace Fenrito.TV.App.Views
 				HeightRequest = DeviceDisplay.Ydpi / 1.5,
 			};
 
-			tsb.Children.Add(_messageInput, 0, 1, 0, 1);
+			messageBox.Children.Add(_messageInput, 0, 1, 0, 1);
 
 			var sheet = new Grid
 			{
@@ -265,10 +265,10 @@ namespace Fenrito.TV.App.Views
 				}
 			};
 
-			sheet.Children.Add(toetHolder, 0, 1, 0, 1);
+			sheet.Children.Add(cancelToet, 0, 1, 0, 1);
 			sheet.Children.Add(label, 1, 2, 0, 1);
 			sheet.Children.Add(shareToet, 2, 3, 0, 1);
-			sheet.Children.Add(tsb, 0, 3, 1, 2);
+			sheet.Children.Add(messageBox, 0, 3, 1, 2);
 
 			container.Children.Add(sheet, 1, 2, 1, 2);
 			mainContent.Children.Add(container);
@@ -391,7 +391,6 @@ namespace Fenrito.TV.App.Views
 		/// </summary>
 		public Grid GetContextMenuItem(Image p_Image, TVLabel p_Label)
 		{
-			Grid itemMenu;
 			Grid item = new Grid
 			{
 				VerticalOptions = LayoutOptions.Center,
@@ -405,18 +404,16 @@ namespace Fenrito.TV.App.Views
 				}
 			};
 
-			itemMenu = item;
-
-			itemMenu.Children.Add(p_Image, 0, 1, 0, 1);
-			itemMenu.Children.Add(new BoxView()
+			item.Children.Add(p_Image, 0, 1, 0, 1);
+			item.Children.Add(new BoxView()
 			{
 				Color = Color.Transparent,
 			}, 0, 1, 0, 1);
 
 			p_Label.VerticalOptions = LayoutOptions.Center;
-			itemMenu.Children.Add(p_Label, 1, 2, 0, 1);
+			item.Children.Add(p_Label, 1, 2, 0, 1);
 
-			return itemMenu;
+			return item;
 		}
 
 		/// <summary>
@@ -433,8 +430,6 @@ namespace Fenrito.TV.App.Views
 				GestureRecognizers = { new TapGestureRecognizer() { Command = new Command(() => { }) } }
 			});
 
-			Grid mainContent;
-
 			var container = new Grid()
 			{
 				RowDefinitions =
@@ -450,8 +445,7 @@ namespace Fenrito.TV.App.Views
 				}
 			};
 
-			mainContent = container;
-			baseMenu.Children.Add(mainContent, 0, 1, 0, 1);
+			baseMenu.Children.Add(container, 0, 1, 0, 1);
 
 			var menu = new Grid
 			{
@@ -466,7 +460,7 @@ namespace Fenrito.TV.App.Views
 				}
 			};
 
-			mainContent.Children.Add(menu, 1, 2, 1, 2);
+			container.Children.Add(menu, 1, 2, 1, 2);
 
 			var buttons = new Grid
 			{
@@ -544,11 +538,11 @@ namespace Fenrito.TV.App.Views
 
 			var menuItems = new Grid { VerticalOptions = LayoutOptions.Start };
 
-			var sl = new Image() { Source = "toetertv_med" };
+			var logoutIcon = new Image() { Source = "toetertv_med" };
 
-			var btn = new TVLabel { Text = "Totsiens" };
+			var logoutLabel = new TVLabel { Text = "Totsiens" };
 
-			btn.GestureRecognizers.Add(
+			logoutLabel.GestureRecognizers.Add(
 				new TapGestureRecognizer()
 				{
 					Command = new Command(async () =>
@@ -563,9 +557,9 @@ namespace Fenrito.TV.App.Views
 					})
 				});
 
-			btn.TextColor = Color.Black;
+			logoutLabel.TextColor = Color.Black;
 
-			var child = GetContextMenuItem(sl, btn);
+			var child = GetContextMenuItem(logoutIcon, logoutLabel);
 
 			menuItems.Children.Add(child, 0, 1, 0, 1);
 

@@ -60,8 +60,7 @@ namespace Fenrito.TV.App.Views
 
             SetContent(_webView);
 
-            Grid x;
-            SetContextMenu(x = GetBaseContextMenu(new List<ContextMenuItem>
+            SetContextMenu(GetBaseContextMenu(new List<ContextMenuItem>
             {
                 new ContextMenuItem
                 {
