@@ -38,7 +38,7 @@ namespace Fenrito.TV.App.Controls
             // the entry and icon.
             Children.Add(new RoundedBoxView() { Color = Color.White }, 0, 1, 0, 1);
 
-            var l = new Grid
+            var searchRow = new Grid
             {
                 Padding = new Thickness(1, 2, 8, 2),
                 ColumnDefinitions = new ColumnDefinitionCollection()
@@ -47,8 +47,8 @@ namespace Fenrito.TV.App.Controls
                     new ColumnDefinition() {  Width = GridLength.Auto }
                 }
             };
-            l.Children.Add(_entry, 0, 1, 0, 1);
-            l.Children.Add(new Image()
+            searchRow.Children.Add(_entry, 0, 1, 0, 1);
+            searchRow.Children.Add(new Image()
             {
                 Source = "magnify",
                 VerticalOptions = LayoutOptions.Center,
@@ -57,7 +57,7 @@ namespace Fenrito.TV.App.Controls
             // A transparent box on top of the icon cell catches the taps. It is added after the
             // image so it sits above it, and it searches with whatever text is currently in the
             // entry.
-            l.Children.Add(new BoxView()
+            searchRow.Children.Add(new BoxView()
             {
                 Color = Color.Transparent,
                 GestureRecognizers = {
@@ -70,7 +70,7 @@ namespace Fenrito.TV.App.Controls
                     }
                 },
             }, 1, 2, 0, 1);
-            Children.Add(l, 0, 1, 0, 1);
+            Children.Add(searchRow, 0, 1, 0, 1);
         }
 
         /// <summary>

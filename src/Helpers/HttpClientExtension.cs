@@ -64,12 +64,12 @@ namespace Fenrito.TV.App.Helpers
         {
             // The password is the HMAC key and the date string is the message, giving a header of
             // the form "Fenrito username:base64signature".
-            using (var sha256 = new HMACSHA256(Encoding.UTF8.GetBytes(password)))
+            using (var hmac = new HMACSHA256(Encoding.UTF8.GetBytes(password)))
             {
-                sha256.Initialize();
+                hmac.Initialize();
 
                 var signature = Convert.ToBase64String(
-                    sha256.ComputeHash(Encoding.UTF8.GetBytes(dateHeaderValue)));
+                    hmac.ComputeHash(Encoding.UTF8.GetBytes(dateHeaderValue)));
 
                 return new AuthenticationHeaderValue(AuthType, string.Format("{0}:{1}", userName, signature));
             }

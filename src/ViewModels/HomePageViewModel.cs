@@ -91,16 +91,16 @@ namespace Fenrito.TV.App.ViewModels
 
             for (var i = 0.0; i < Math.Ceiling(GewildeVideos.Count / (double)_gewildeVideosPerPage); i++)
             {
-                var currentLaufband = _gewildeVideosPerPage;
+                var pageItemCount = _gewildeVideosPerPage;
 
-                if (GewildeVideos.Count - (Convert.ToInt32(i) * _gewildeVideosPerPage) < currentLaufband)
+                if (GewildeVideos.Count - (Convert.ToInt32(i) * _gewildeVideosPerPage) < pageItemCount)
                 {
-                    currentLaufband = GewildeVideos.Count - (Convert.ToInt32(i) * _gewildeVideosPerPage);
+                    pageItemCount = GewildeVideos.Count - (Convert.ToInt32(i) * _gewildeVideosPerPage);
                 }
 
                 pages.Add(new GewildeVideosViewModel()
                 {
-                    Videos = GewildeVideos.ToList().GetRange(Convert.ToInt32(i) * _gewildeVideosPerPage, currentLaufband)
+                    Videos = GewildeVideos.ToList().GetRange(Convert.ToInt32(i) * _gewildeVideosPerPage, pageItemCount)
                 });
             }
             GewildeVideosPages = pages;
@@ -157,16 +157,16 @@ namespace Fenrito.TV.App.ViewModels
 
             for (var i = 0.0; i < Math.Ceiling(Kanale.Count / (double)_kanalePerPage); i++)
             {
-                var currentLaufband = (Convert.ToInt32(i) * _kanalePerPage) + _kanalePerPage;
+                var pageItemCount = (Convert.ToInt32(i) * _kanalePerPage) + _kanalePerPage;
 
-                if (Kanale.Count - 1 < currentLaufband)
+                if (Kanale.Count - 1 < pageItemCount)
                 {
-                    currentLaufband = Kanale.Count - (Convert.ToInt32(i) * _kanalePerPage);
+                    pageItemCount = Kanale.Count - (Convert.ToInt32(i) * _kanalePerPage);
                 }
 
                 pages.Add(new KanaleViewModel()
                 {
-                    Items = Kanale.ToList().GetRange(Convert.ToInt32(i) * _kanalePerPage, currentLaufband)
+                    Items = Kanale.ToList().GetRange(Convert.ToInt32(i) * _kanalePerPage, pageItemCount)
                 });
             }
             KanalePages = pages;

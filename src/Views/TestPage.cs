@@ -19,11 +19,11 @@ namespace Fenrito.TV.App.Views
         /// <summary>
         /// Created once per page and reused as the page content.
         /// </summary>
-        VideoView v = new VideoView();
+        VideoView _videoView = new VideoView();
 
         public TestPage()
         {
-            Content = v;
+            Content = _videoView;
             // Stops playback when the page leaves the screen so audio does not keep playing behind
             // other pages.
             Disappearing += TestPage_Disappearing;
@@ -31,7 +31,7 @@ namespace Fenrito.TV.App.Views
 
         void TestPage_Disappearing(object sender, EventArgs e)
         {
-            v.Stop();
+            _videoView.Stop();
         }
 
         /// <summary>
